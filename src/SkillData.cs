@@ -1,0 +1,7 @@
+[System.Serializable]
+public class SkillData {
+}
+
+[System.Serializable]
+public class BattleEventData {
+}
