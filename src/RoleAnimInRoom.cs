@@ -196,9 +196,9 @@ public class RoleAnimInRoom : MonoBehaviour {
 		if( !skillData.idleImmediately ){
 			this.YieldSeconds( durationRole, PlayIdle );
 		}
+		if( fxSk != null ){
 		fxSk.SetState( true );
 		fxSk.SetAnimation( skillData.fxAnim, false );
-		if( fxSk != null ){
 		this.YieldSeconds( durationFx, delegate {
 				fxSk.Reset();
 				fxSk.SetState( false );

@@ -78,6 +78,20 @@ public class AnimTests {
 	}
 
 	[Fact]
+	public void ASkillWithoutAnEffectFinishesAfterTheRoleClip(){
+		RoleAnimInRoom hero = Scene.Hero( false );
+		bool finished = false;
+		hero.onSkillFinished = delegate { finished = true; };
+		hero.PlaySkill( 0 );
+		Assert.Equal( "skill", hero.skeletonAnim.state.GetCurrent( 0 ).Animation.Name );
+		Engine.Run( 0.38f );
+		Assert.False( finished );
+		Engine.Run( 0.04f );
+		Assert.True( finished );
+		Assert.Equal( RoleAnimInRoom.AnimState.Idle, hero.state );
+	}
+
+	[Fact]
 	public void ASkillIndexOutsideTheListPlaysNothing(){
 		RoleAnimInRoom hero = Scene.Hero( true );
 		hero.PlaySkill( 1 );
