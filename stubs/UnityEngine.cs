@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -324,7 +325,7 @@ namespace UnityEngine {
 				List<MonoBehaviour> live = new List<MonoBehaviour>();
 				foreach( GameObject go in GameObject.all.ToArray() ){
 					if( go.activeSelf ){
-						live.AddRange( go.components.FindAll( c => c is MonoBehaviour ).ConvertAll( c => (MonoBehaviour)c ) );
+						live.AddRange( go.components.OfType<MonoBehaviour>() );
 					}
 				}
 				foreach( MonoBehaviour b in live ){
