@@ -97,7 +97,7 @@ public class NPCProfile : Profile {
 				// Zero or negative amounts are ignored, so an event can never take gold, exp or
 				// diamonds away.
 				if( eEvent.valInt > 0 )
-					MonoSingleton<UserManager>.Instance.UpdateGlod( eEvent.valInt );
+					MonoSingleton<UserManager>.Instance.UpdateGold( eEvent.valInt );
 				break;
 			case NPCMissionEndEvent.Events.GetExp:
 				if( eEvent.valInt > 0 )

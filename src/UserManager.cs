@@ -45,7 +45,7 @@ public class UserManager : MonoSingleton<UserManager> {
 	public Dictionary<string, int> bag = new Dictionary<string, int>();
 	RoleProfile roleProfile = new RoleProfile();
 
-	public void UpdateGlod( int amount ){
+	public void UpdateGold( int amount ){
 		gold += amount;
 	}
 
