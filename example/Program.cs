@@ -49,7 +49,7 @@ public static class Program {
 		}
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetDoorKey, 3, "Rune" ) );
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetGold, 0 ) );
-		npc.ProccessMissionEndEventEvents( npcNode );
+		npc.ProcessMissionEndEvents( npcNode );
 		UserManager user = MonoSingleton<UserManager>.Instance;
 		Console.WriteLine( "6. mission end, every event once, then 3 runes and 0 gold: gold " + user.gold + ", exp " + user.exp + ", diamonds " + user.diamond
 			+ ", red keys " + user.itemMgr.itemNumbers[3] + ", runes " + prefs.GetInt( "[Rune]" ) + ", role panel red " + BaseMenu.Instance.redLabel.text

@@ -71,7 +71,7 @@ public class NPCProfile : Profile {
 	/// Runs every end event in list order; the map is reloaded only after all of them, so rewards
 	/// listed after Disappear are still granted.
 	/// </summary>
-	public void ProccessMissionEndEventEvents( NodeData npcStayIn ){
+	public void ProcessMissionEndEvents( NodeData npcStayIn ){
 		
 		bool shouldExit = false;
 		

@@ -71,7 +71,7 @@ public class MapTests {
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetDoorKey, 3, "Yellow" ) );
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetDoorKey, 4, "Rune" ) );
 		user.userPrefs.SetInt( npc.missionParam, 5 );
-		npc.ProccessMissionEndEventEvents( map.nodes[0] );
+		npc.ProcessMissionEndEvents( map.nodes[0] );
 
 		int[] after = { user.gold, user.exp, user.diamond, user.userPrefs.GetInt( "[Rune]" ), user.GetRoleProfile().red, user.GetRoleProfile().blue };
 		Assert.Equal( new[]{ 2, 2, 2, 4, 10, 10 }, System.Linq.Enumerable.Zip( after, before, ( a, b ) => a - b ) );
@@ -107,7 +107,7 @@ public class MapTests {
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetDiamond, -1 ) );
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetDoorKey, 0, "Red" ) );
 		npc.missionEndEvents.Add( Scene.End( NPCMissionEndEvent.Events.GetDoorKey, 2, "Green" ) );
-		npc.ProccessMissionEndEventEvents( new NodeData() );
+		npc.ProcessMissionEndEvents( new NodeData() );
 		Assert.Equal( before, new[]{ user.gold, user.exp, user.diamond } );
 		Assert.Equal( keys, user.itemMgr.itemNumbers );
 	}
