@@ -165,10 +165,10 @@ public class NPCProfile : Profile {
 				break;
 				
 			case NPCMissionEndEvent.Events.GetShungGun:
-				StringPairInt jiandui = new StringPairInt();
-				jiandui.key = "shuanggun";
-				jiandui.val = 1;
-				MonoSingleton<UserManager>.Instance.PutInBag( jiandui );
+				StringPairInt shuanggun = new StringPairInt();
+				shuanggun.key = "shuanggun";
+				shuanggun.val = 1;
+				MonoSingleton<UserManager>.Instance.PutInBag( shuanggun );
 				break;
 				
 			case NPCMissionEndEvent.Events.GetJuFu:
