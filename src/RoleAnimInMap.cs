@@ -38,7 +38,7 @@ public class RoleAnimInMap : MonoBehaviour {
 	int tempDirection;
 	int tempAnimState0;
 	int tempAnimState1;
-	int tempAnimState2;
+	int savedAnimState;
 	
 	//[0, 7]
 	public int animState{
@@ -105,11 +105,11 @@ public class RoleAnimInMap : MonoBehaviour {
 				
 			}
 			
-			// Writes only on change, and saves the state in tempAnimState2 so OnEnable can restore
+			// Writes only on change, and saves the state in savedAnimState so OnEnable can restore
 			// it.
 			if ( tempAnimState0 != tempAnimState1 ) {
 				animState = tempAnimState0;
-				tempAnimState2 = tempAnimState0;
+				savedAnimState = tempAnimState0;
 			}
 			
 		}
@@ -174,7 +174,7 @@ public class RoleAnimInMap : MonoBehaviour {
 			
 			if ( tempAnimState0 != tempAnimState1 ) {
 				animState = tempAnimState0;
-				tempAnimState2 = tempAnimState0;
+				savedAnimState = tempAnimState0;
 			}
 			
 		}
@@ -211,7 +211,7 @@ public class RoleAnimInMap : MonoBehaviour {
 		
 		if ( tempAnimState0 != tempAnimState1 ) {
 			animState = tempAnimState0;
-			tempAnimState2 = tempAnimState0;
+			savedAnimState = tempAnimState0;
 		}
 	}
 	
@@ -225,9 +225,9 @@ public class RoleAnimInMap : MonoBehaviour {
 	void OnEnable(){
 		if( !init ){
 			init = true;
-			tempAnimState2 = animState;
+			savedAnimState = animState;
 		}else{
-			animState = tempAnimState2;
+			animState = savedAnimState;
 		}
 
 	}
