@@ -70,7 +70,7 @@ public class RoleAnimInMap : MonoBehaviour {
 		}
 		set{
 			// Out-of-range facings are ignored and leave the state unchanged.
-			if ( value < 0 || value > 3 ) {
+			if ( value < FORWARD || value > RIGHT ) {
 				return;
 			}
 			
@@ -131,7 +131,7 @@ public class RoleAnimInMap : MonoBehaviour {
 		set{
 			// Keeps the facing and swaps only idle or move, e.g. MOVELEFT with IDLE becomes
 			// IDLELEFT.
-			if ( value < 0 || value > 1 ) {
+			if ( value < IDLE || value > MOVE ) {
 				return;
 			}
 			
@@ -185,7 +185,7 @@ public class RoleAnimInMap : MonoBehaviour {
 	/// was.
 	/// </summary>
 	public void SetState( int t, int d ){
-		if(d < 0 || d > 3){
+		if(d < FORWARD || d > RIGHT){
 			return;
 		}
 		tempAnimState0 = animState;
